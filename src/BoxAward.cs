@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Plain data class rather than a component, so it is created with new.
+/// </summary>
+public class BoxAward  {
+    public int Id;
+    public int Type;
+    public int Scoro;
+    public int Min;
+    public int Max;
+}
