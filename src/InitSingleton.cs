@@ -83,6 +83,7 @@ public class InitSingleton : MonoBehaviour
 
     public void GetActivityInfos()
     {
+        LedouSDK.GetActivityInfos();
     }
     void InitSuccessful(string msg)
     {

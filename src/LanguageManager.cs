@@ -55,11 +55,11 @@ public class LanguageManager
             || deviceLanguage == "ar"
             || deviceLanguage == "ar-cn"
             || deviceLanguage == "ara"
-            || deviceLanguage == "ar_ae"
-            || deviceLanguage == "ar_bh"
-            || deviceLanguage == "ar_dz"
-            || deviceLanguage == "ar_eg"
-            || deviceLanguage == "ar_iq"
+            || deviceLanguage == "ar-ae"
+            || deviceLanguage == "ar-bh"
+            || deviceLanguage == "ar-dz"
+            || deviceLanguage == "ar-eg"
+            || deviceLanguage == "ar-iq"
             )
                 deviceLanguage = "Arabic";
             else if
@@ -67,11 +67,11 @@ public class LanguageManager
             || deviceLanguage == "fr"
             || deviceLanguage == "fr-cn"
             || deviceLanguage == "fre"
-            || deviceLanguage == "fr_be"
-            || deviceLanguage == "fr_ca"
-            || deviceLanguage == "fr_ch"
-            || deviceLanguage == "fr_fr"
-            || deviceLanguage == "fr_lu"
+            || deviceLanguage == "fr-be"
+            || deviceLanguage == "fr-ca"
+            || deviceLanguage == "fr-ch"
+            || deviceLanguage == "fr-fr"
+            || deviceLanguage == "fr-lu"
             )
                 deviceLanguage = "France";
             else if
@@ -98,7 +98,7 @@ public class LanguageManager
             || deviceLanguage == "it"
             || deviceLanguage == "it-cn"
             || deviceLanguage == "ita"
-            || deviceLanguage == "it_ch"
+            || deviceLanguage == "it-ch"
             )
                 deviceLanguage = "Italian";
             else if
@@ -145,7 +145,7 @@ public class LanguageManager
             (deviceLanguage == "swedish"
             || deviceLanguage == "sv"
             || deviceLanguage == "sv-cn"
-            || deviceLanguage == "sv_fi"
+            || deviceLanguage == "sv-fi"
             || deviceLanguage == "swe"
             )
                 deviceLanguage = "Swedish";
