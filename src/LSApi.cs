@@ -9,11 +9,11 @@ public class LSApi : MonoBehaviour
     /// <summary>
     /// Video blocks: 0 = free revive, 1 = shop coins.
     /// </summary>
-    public string[] videoBlockIds = new string[0];
+    public string[] videoBlockIds;
     /// <summary>
     /// Interstitial blocks: 0 = pause, 1 = death.
     /// </summary>
-    public string[] interstitialBlockIds = new string[0];
+    public string[] interstitialBlockIds;
     public string appKey;
 
     public void InitSdk() {
@@ -22,19 +22,15 @@ public class LSApi : MonoBehaviour
     }
 
     public bool isAdPlayable(int i) {
-        string blockid = BlockId(videoBlockIds, i);
-        return blockid != null && LSSdkConector.isAdPlayable(blockid);
+        return LSSdkConector.isAdPlayable(videoBlockIds[i]);
     }
 
     /// <summary>
-    /// Shows video block i and answers its id (null when there is no such block).
+    /// Shows video block i and answers its id.
     /// </summary>
     public string ShowVideoAd(int i) {
-        string blockid = BlockId(videoBlockIds, i);
-        if (blockid != null) {
-            LSSdkConector.ShowVideoAd(blockid);
-        }
-        return blockid;
+        LSSdkConector.ShowVideoAd(videoBlockIds[i]);
+        return videoBlockIds[i];
     }
 
     public void SetRewardCallback(Action handler) {
@@ -46,20 +42,10 @@ public class LSApi : MonoBehaviour
     }
 
     public void PreloadInterstitialAd(int i) {
-        string blockid = BlockId(interstitialBlockIds, i);
-        if (blockid != null) {
-            LSSdkConector_Page.PreloadAd(blockid);
-        }
+        LSSdkConector_Page.PreloadAd(interstitialBlockIds[i]);
     }
 
     public void ShowInterstitialAd(int i) {
-        string blockid = BlockId(interstitialBlockIds, i);
-        if (blockid != null) {
-            LSSdkConector_Page.ShowInterstitialAd(blockid);
-        }
-    }
-
-    private static string BlockId(string[] ids, int i) {
-        return ids != null && i >= 0 && i < ids.Length ? ids[i] : null;
+        LSSdkConector_Page.ShowInterstitialAd(interstitialBlockIds[i]);
     }
 }

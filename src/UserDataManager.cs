@@ -108,7 +108,7 @@ public class UserDataManager
     /// Unlocks a role and saves the unlocked set at once.
     /// </summary>
     public void UnlockRole(int id) {
-        if (id < 1 || id > RoleCoin.Length || unlockRoles.Contains(id)) {
+        if (unlockRoles.Contains(id)) {
             return;
         }
         unlockRoles.Add(id);
