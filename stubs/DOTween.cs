@@ -9,12 +9,12 @@ using Object = UnityEngine.Object;
 
 namespace DG.Tweening {
 
-public enum Ease { Linear, InQuad, OutQuad, InOutQuad }
+public enum Ease { Linear, OutQuad }
 
 public enum LoopType { Restart, Yoyo }
 
-// Fast takes the shortest way to the end angles; FastBeyond360 goes all the way (360 = a full turn).
-public enum RotateMode { Fast, FastBeyond360 }
+// FastBeyond360 goes all the way to the end angles (360 = a full turn).
+public enum RotateMode { FastBeyond360 }
 
 // The hidden behaviour on "[DOTween]": the engine calls its Update each frame.
 public class DOTweenComponent : MonoBehaviour {
@@ -139,8 +139,6 @@ public abstract class Tween {
     internal static float Evaluate(Ease ease, float f) {
         switch (ease) {
             case Ease.Linear: return f;
-            case Ease.InQuad: return f * f;
-            case Ease.InOutQuad: return f < 0.5f ? 2 * f * f : 1 - 2 * (1 - f) * (1 - f);
             default: return 1 - (1 - f) * (1 - f);
         }
     }
@@ -255,14 +253,10 @@ public static class ShortcutExtensions {
         return To(t, () => t.localPosition.y, y => { Vector3 p = t.localPosition; p.y = y; t.localPosition = p; }, endValue, duration, snapping);
     }
 
-    public static Tweener DOLocalRotate(this Transform t, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast) {
-        Vector3 from = Vector3.zero, to = endValue;
-        return new Tweener(t, duration, () => {
-            from = t.localRotation.eulerAngles;
-            if (mode == RotateMode.Fast) {
-                to = from + new Vector3(Mathf.DeltaAngle(from.x, endValue.x), Mathf.DeltaAngle(from.y, endValue.y), Mathf.DeltaAngle(from.z, endValue.z));
-            }
-        }, p => t.localRotation = Quaternion.Euler(p >= 1 ? endValue : Vector3.LerpUnclamped(from, to, p)));
+    public static Tweener DOLocalRotate(this Transform t, Vector3 endValue, float duration, RotateMode mode) {
+        Vector3 from = Vector3.zero;
+        return new Tweener(t, duration, () => from = t.localRotation.eulerAngles,
+            p => t.localRotation = Quaternion.Euler(p >= 1 ? endValue : Vector3.LerpUnclamped(from, endValue, p)));
     }
 
     // Swings the local rotation by punch and back, vibrato times, each swing back smaller (elasticity:

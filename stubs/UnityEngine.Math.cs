@@ -6,66 +6,42 @@ using System.Linq;
 
 namespace UnityEngine {
 
-public partial struct Vector2 {
+public struct Vector2 {
     public float x, y;
 
     public Vector2(float x, float y) { this.x = x; this.y = y; }
 
     public static Vector2 zero { get { return new Vector2(0, 0); } }
-    public static Vector2 one { get { return new Vector2(1, 1); } }
-    public static Vector2 up { get { return new Vector2(0, 1); } }
-    public static Vector2 right { get { return new Vector2(1, 0); } }
 
-    public float sqrMagnitude { get { return x * x + y * y; } }
-    public float magnitude { get { return (float)Math.Sqrt(sqrMagnitude); } }
-    public Vector2 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
 
-    public static Vector2 Lerp(Vector2 a, Vector2 b, float t) { return LerpUnclamped(a, b, Mathf.Clamp01(t)); }
-    public static Vector2 LerpUnclamped(Vector2 a, Vector2 b, float t) { return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t); }
-    public static float Distance(Vector2 a, Vector2 b) { return (a - b).magnitude; }
 
     public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
     public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-    public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
     public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
     public static Vector2 operator *(float d, Vector2 a) { return new Vector2(a.x * d, a.y * d); }
-    public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
-    // Equal when closer than 1e-5, as Unity compares vectors.
-    public static bool operator ==(Vector2 a, Vector2 b) { return (a - b).sqrMagnitude < 1e-10f; }
-    public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
     public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
     public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 
-    public override bool Equals(object other) { return other is Vector2 v && x.Equals(v.x) && y.Equals(v.y); }
-    public override int GetHashCode() { return HashCode.Combine(x, y); }
-    public override string ToString() { return string.Format("({0:F2}, {1:F2})", x, y); }
 }
 
-public partial struct Vector3 {
+public struct Vector3 {
     public float x, y, z;
 
     public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-    public Vector3(float x, float y) { this.x = x; this.y = y; z = 0; }
 
     public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
     public static Vector3 one { get { return new Vector3(1, 1, 1); } }
     public static Vector3 up { get { return new Vector3(0, 1, 0); } }
-    public static Vector3 down { get { return new Vector3(0, -1, 0); } }
     public static Vector3 right { get { return new Vector3(1, 0, 0); } }
-    public static Vector3 left { get { return new Vector3(-1, 0, 0); } }
     public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
-    public static Vector3 back { get { return new Vector3(0, 0, -1); } }
 
     public float sqrMagnitude { get { return x * x + y * y + z * z; } }
     public float magnitude { get { return (float)Math.Sqrt(sqrMagnitude); } }
     public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
 
-    public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return LerpUnclamped(a, b, Mathf.Clamp01(t)); }
     public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) {
         return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
     }
-    public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
-    public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
     public static Vector3 Cross(Vector3 a, Vector3 b) {
         return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
     }
@@ -76,16 +52,10 @@ public partial struct Vector3 {
     public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
     public static Vector3 operator *(float d, Vector3 a) { return new Vector3(a.x * d, a.y * d, a.z * d); }
     public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
-    // Equal when closer than 1e-5, as Unity compares vectors.
-    public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).sqrMagnitude < 1e-10f; }
-    public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
-
-    public override bool Equals(object other) { return other is Vector3 v && x.Equals(v.x) && y.Equals(v.y) && z.Equals(v.z); }
-    public override int GetHashCode() { return HashCode.Combine(x, y, z); }
     public override string ToString() { return string.Format("({0:F2}, {1:F2}, {2:F2})", x, y, z); }
 }
 
-public partial struct Quaternion {
+public struct Quaternion {
     public float x, y, z, w;
 
     public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
@@ -128,7 +98,6 @@ public partial struct Quaternion {
             }
             return new Vector3(Degrees360(ex), Degrees360(ey), Degrees360(ez));
         }
-        set { this = Euler(value); }
     }
 
     static float Degrees360(float radians) {
@@ -151,20 +120,9 @@ public partial struct Quaternion {
         return v + q.w * t + Vector3.Cross(u, t);
     }
 
-    // Equal when they turn the same way (q and -q are one rotation).
-    public static bool operator ==(Quaternion a, Quaternion b) {
-        return Math.Abs(a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w) > 1 - 1e-6f;
-    }
-    public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
-
-    public override bool Equals(object other) {
-        return other is Quaternion q && x.Equals(q.x) && y.Equals(q.y) && z.Equals(q.z) && w.Equals(q.w);
-    }
-    public override int GetHashCode() { return HashCode.Combine(x, y, z, w); }
-    public override string ToString() { return string.Format("({0:F5}, {1:F5}, {2:F5}, {3:F5})", x, y, z, w); }
 }
 
-public partial struct Color {
+public struct Color {
     public float r, g, b, a;
 
     public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
@@ -173,7 +131,6 @@ public partial struct Color {
     public static Color white { get { return new Color(1, 1, 1, 1); } }
     public static Color black { get { return new Color(0, 0, 0, 1); } }
     public static Color red { get { return new Color(1, 0, 0, 1); } }
-    public static Color clear { get { return new Color(0, 0, 0, 0); } }
 
     public static implicit operator Color32(Color c) {
         return new Color32(ToByte(c.r), ToByte(c.g), ToByte(c.b), ToByte(c.a));
@@ -181,93 +138,60 @@ public partial struct Color {
 
     static byte ToByte(float f) { return (byte)Math.Round(Mathf.Clamp01(f) * 255); }
 
-    public static bool operator ==(Color a, Color b) {
-        return Mathf.Approximately(a.r, b.r) && Mathf.Approximately(a.g, b.g) && Mathf.Approximately(a.b, b.b) && Mathf.Approximately(a.a, b.a);
-    }
-    public static bool operator !=(Color a, Color b) { return !(a == b); }
-
-    public override bool Equals(object other) { return other is Color c && r.Equals(c.r) && g.Equals(c.g) && b.Equals(c.b) && a.Equals(c.a); }
-    public override int GetHashCode() { return HashCode.Combine(r, g, b, a); }
     public override string ToString() { return string.Format("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
 }
 
-public partial struct Color32 {
+public struct Color32 {
     public byte r, g, b, a;
 
     public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 
     public static implicit operator Color(Color32 c) { return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f); }
-
-    public override string ToString() { return string.Format("RGBA({0}, {1}, {2}, {3})", r, g, b, a); }
 }
 
-public static partial class Mathf {
+public static class Mathf {
     public const float PI = (float)Math.PI;
     public const float Deg2Rad = PI / 180f;
     public const float Rad2Deg = 180f / PI;
-    public const float Epsilon = float.Epsilon;
 
     public static float Abs(float f) { return Math.Abs(f); }
-    public static int Abs(int i) { return Math.Abs(i); }
     public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
     public static int Clamp(int value, int min, int max) { return value < min ? min : value > max ? max : value; }
     public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
     public static float Max(float a, float b) { return a > b ? a : b; }
     public static int Max(int a, int b) { return a > b ? a : b; }
-    public static float Min(float a, float b) { return a < b ? a : b; }
-    public static int Min(int a, int b) { return a < b ? a : b; }
     public static float Sin(float f) { return (float)Math.Sin(f); }
     public static float Cos(float f) { return (float)Math.Cos(f); }
-    public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
     // Goes up from 0 to length and back down again as t grows.
     public static float PingPong(float t, float length) { t = Repeat(t, length * 2); return length - Math.Abs(t - length); }
     public static float Repeat(float t, float length) { return Clamp(t - (float)Math.Floor(t / length) * length, 0, length); }
     public static float Round(float f) { return (float)Math.Round(f); }
     public static int RoundToInt(float f) { return (int)Math.Round(f); }
-    public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-    public static float Sign(float f) { return f >= 0 ? 1f : -1f; }
-    public static bool Approximately(float a, float b) {
-        return Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), Epsilon * 8);
-    }
-    // The shortest turn (degrees, -180..180) from current to target.
-    public static float DeltaAngle(float current, float target) {
-        float d = Repeat(target - current, 360);
-        return d > 180 ? d - 360 : d;
-    }
 }
 
-// Seeded, so that runs repeat; InitState starts the sequence again from a seed.
-public static partial class Random {
+// Seeded, so that runs repeat.
+public static class Random {
     static System.Random rng = new System.Random(0);
 
-    public static void InitState(int seed) { rng = new System.Random(seed); }
-    public static float value { get { return (float)rng.NextDouble(); } }
     // min included, max excluded (min when max <= min).
     public static int Range(int min, int max) { return max > min ? rng.Next(min, max) : min; }
     // Both ends included.
     public static float Range(float min, float max) { return min + (max - min) * (float)rng.NextDouble(); }
 }
 
-public partial struct Rect {
+public struct Rect {
     public float x, y, width, height;
 
     public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-
-    public float xMin { get { return x; } }
-    public float yMin { get { return y; } }
-    public float xMax { get { return x + width; } }
-    public float yMax { get { return y + height; } }
-
-    public override string ToString() { return string.Format("(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height); }
 }
 
-public partial struct Keyframe {
+public struct Keyframe {
     public float time, value;
 
     public Keyframe(float time, float value) { this.time = time; this.value = value; }
 }
 
-public partial class AnimationCurve {
+public class AnimationCurve {
     Keyframe[] keyframes;
 
     public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }

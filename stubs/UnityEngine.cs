@@ -460,7 +460,7 @@ public static class Engine {
         for (Type t = from.GetType(); t != null && !engineBases.Contains(t); t = t.BaseType) {
             foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
                 if (!engineType && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
-                if (f.IsNotSerialized || f.IsInitOnly) continue;
+                if (f.IsInitOnly) continue;
                 f.SetValue(to, Remap(f.GetValue(from), map));
             }
         }
