@@ -27,7 +27,7 @@ public static class Scenes {
         Engine.RegisterScene("LSTest", BuildLSTest);
         Engine.RegisterPrefab("Prefab/AudioManager", AudioManagerPrefab);
         Engine.RegisterPrefab("Prefab/LeDouSDK", LeDouSDK);
-        for (int i = 1; i <= UserDataManager.RoleCoin.Length; i++) Engine.RegisterPrefab("Prefab/Player/Role_" + i, Role);
+        for (int i = 1; i <= UserDataManager.RoleCoin.Length; i++) { int id = i; Engine.RegisterPrefab("Prefab/Player/Role_" + id, () => Role(id)); }
         Engine.RegisterPrefab("Prefab/CoinEffects", CoinEffect);
         Engine.RegisterPrefab("Prefab/CoinEffects5", CoinEffect);
         Engine.RegisterPrefab("Prefab/WindLeft", () => Wind("WindLeft", -1));
@@ -208,8 +208,8 @@ public static class Scenes {
         return go;
     }
 
-    static GameObject Role() {
-        GameObject role = Obj("Role");
+    static GameObject Role(int id) {
+        GameObject role = Obj("Role_" + id);
         role.transform.position = new Vector3(0, -3, 0);
         role.AddComponent<SpriteRenderer>();
         role.AddComponent<AudioSource>();
