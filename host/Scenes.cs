@@ -347,6 +347,7 @@ public static class Scenes {
         game.AdGetGameCoin = Ui("AdGetGameCoin", game.Panel_Shop.gameObject);
         game.txtADGameCoin = Label("ADGameCoin", game.AdGetGameCoin);
         game.lookAdButton = LabelledButton("LookAdButton", game.AdGetGameCoin, "Watch");
+        game.lookAdButton.interactable = false;
         game.AdMax = Ui("AdMax", game.Panel_Shop.gameObject, false);
         Label("AdMaxText", game.AdMax, "No more ads today");
         game.button_unlockAllRole = LabelledButton("UnlockAllRoles", game.Panel_Shop.gameObject, "Unlock all");

@@ -866,6 +866,7 @@ public class GameManager : MonoBehaviour {
             }
         }
         else {
+            UserDataManager.Instance.ADCount = 0;
             UserDataManager.Instance.ADTime = ADTime;
             UserDataManager.Instance.Save();
             blockid = lsapi.ShowVideoAd(1);

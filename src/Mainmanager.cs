@@ -212,7 +212,7 @@ public class MainManager : MonoBehaviour {
     private void CheckAdStateAndSetButton()
     {
         //check广告状态
-        isAdReady = lsapi.isAdPlayable(0);
+        isAdReady = lsapi.isAdPlayable(1);
         if (!isAdReady)
         {
             lookAdButton.interactable = false;
