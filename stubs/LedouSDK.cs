@@ -141,41 +141,41 @@ public class LedouSDKCallBackListener : MonoBehaviour
 
     public void PurchaseSucceed(string message)
     {
-        if (purchaseSucceed != null) purchaseSucceed(message);
+        purchaseSucceed(message);
     }
 
     public void PurchaseFailed(string message)
     {
-        if (purchaseFailed != null) purchaseFailed(message);
+        purchaseFailed(message);
     }
 
     public void InitSuccessful(string message)
     {
-        if (initSuccessful != null) initSuccessful(message);
+        initSuccessful(message);
     }
 
     public void InitFailed(string message)
     {
-        if (initFailed != null) initFailed();
+        initFailed();
     }
 
     public void RestoreSuccess(string message)
     {
-        if (restoreSuccess != null) restoreSuccess(message);
+        restoreSuccess(message);
     }
 
     public void RestoreFailed(string message)
     {
-        if (restoreFailed != null) restoreFailed(message);
+        restoreFailed(message);
     }
 
     public void OnGetProductInfo(string message)
     {
-        if (onGetProductInfo != null) onGetProductInfo(message);
+        onGetProductInfo(message);
     }
 
     public void OnGetActivityInfos(string message)
     {
-        if (onGetActivityInfos != null) onGetActivityInfos(message);
+        onGetActivityInfos(message);
     }
 }

@@ -67,9 +67,7 @@ public static class PlayerPrefs {
     public static string GetString(string key) { return GetString(key, ""); }
     public static string GetString(string key, string defaultValue) { object v; return values.TryGetValue(key, out v) && v is string s ? s : defaultValue; }
     public static void SetString(string key, string value) { values[key] = value; }
-    public static bool HasKey(string key) { return values.ContainsKey(key); }
     public static void DeleteAll() { values.Clear(); }
-    public static void Save() { }
 }
 
 public static class Resources {
@@ -136,22 +134,20 @@ public sealed class Rigidbody2D : Component {
     }
 }
 
-// Keeps the state played and the triggers set, so the host can show them.
+// Keeps the state played or triggered last, so the host can show it.
 public sealed class Animator : Behaviour {
     public string state = "";
-    public readonly List<string> triggers = new List<string>();
     public void Play(string stateName) { state = stateName; }
-    public void SetTrigger(string name) { triggers.Add(name); state = name; }
+    public void SetTrigger(string name) { state = name; }
 }
 
 public sealed class AudioSource : Behaviour {
     public bool mute;
     public float volume = 1f;
     public bool isPlaying { get; private set; }
-    public bool isPaused { get; private set; }
-    public void Play() { isPlaying = true; isPaused = false; }
-    public void Stop() { isPlaying = false; isPaused = false; }
-    public void Pause() { isPaused = isPlaying; isPlaying = false; }
+    public void Play() { isPlaying = true; }
+    public void Stop() { isPlaying = false; }
+    public void Pause() { isPlaying = false; }
 }
 
 public sealed class ParticleSystem : Component {

@@ -64,8 +64,6 @@ public sealed class GameObject : Object {
     public Transform transform { get; private set; }
     public GameObject gameObject { get { return this; } }
 
-    public GameObject() : this("New Game Object") { }
-
     public GameObject(string name, params Type[] components) {
         this.name = name;
         isAsset = Engine.building == Engine.Building.Asset;
@@ -153,7 +151,6 @@ public class Component : Object {
     public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
     public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
     public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-    public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
     public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
 }
 
@@ -186,8 +183,6 @@ public class Transform : Component {
         set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
     }
 
-    public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-    public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 
     // Setting the parent keeps the world position and rotation.
     public Transform parent {
