@@ -57,15 +57,16 @@ public class ExtrasTests : HostTest {
     }
 
     [Theory]
-    [InlineData(0, true)]
-    [InlineData(1, false)]
-    public void TheAdCountIsKeptForItsDay(int daysAgo, bool adMax) {
+    [InlineData(0, 10, null)]
+    [InlineData(1, 10, "25")]
+    [InlineData(0, 3, "40")]
+    public void TheAdCountIsKeptForItsDay(int daysAgo, int count, string reward) {
         UserDataManager.Instance.ADTime = Today - daysAgo * 86400;
-        UserDataManager.Instance.ADCount = 10;
+        UserDataManager.Instance.ADCount = count;
         UserDataManager.Instance.Save();
         Run("wait 3");
-        Assert.Equal(adMax, Shown("AdMax"));
-        Assert.Equal(adMax ? null : "25", GameObject.Find("ADGameCoin")?.GetComponent<Text>().text);
+        Assert.Equal(reward == null, Shown("AdMax"));
+        Assert.Equal(reward, GameObject.Find("ADGameCoin")?.GetComponent<Text>().text);
     }
 
     [Theory]
@@ -134,7 +135,7 @@ public class ExtrasTests : HostTest {
     }
 
     [Fact]
-    public void TenClicksGiveTheHiddenGift() {
+    public void TenClicksGiveTheHiddenGiftOnceEver() {
         Run("wait 3");
         ClickYakumo(9);
         Assert.Equal("0", Text("GameCoin"));
@@ -143,12 +144,6 @@ public class ExtrasTests : HostTest {
         foreach (string a in new[] { "s(ACHIEVEMENT_ID_PROTECT_2)", "s(ACHIEVEMENT_ID_YAKUMO_2)", "s(ACHIEVEMENT_ID_OPEN_3D_LAYER)",
             "sSteps(ACHIEVEMENT_ID_PASS_4_LAYER, 4)", "sSteps(ACHIEVEMENT_ID_ROCK_PROTECT_2, 2)", "sSteps(ACHIEVEMENT_ID_ROCK_YAKUMO_2, 2)" })
             Assert.Contains("PrironorSDK.UnlockAchievement" + a, Output);
-    }
-
-    [Fact]
-    public void TheHiddenGiftIsGivenOnceEver() {
-        Run("wait 3");
-        ClickYakumo(10);
         Run("load Main", "wait 0.1");
         ClickYakumo(20);
         Assert.Equal("10000", Text("GameCoin"));

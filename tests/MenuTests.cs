@@ -49,17 +49,6 @@ public class MenuTests : HostTest {
         Assert.Equal("25", Text("ADGameCoin"));
     }
 
-    [Theory]
-    [InlineData(0, 3, "40")]
-    [InlineData(1, 10, "25")]
-    public void AdRewardFollowsTodaysCount(int daysAgo, int count, string reward) {
-        PlayerPrefs.SetInt("ADTime", TimeTools.ConvertDateTimeInt(DateTime.Now.Date.AddDays(-daysAgo)));
-        PlayerPrefs.SetInt("ADCount", count);
-        Run("wait 3");
-        Assert.Equal(reward, Text("ADGameCoin"));
-        Assert.False(Shown("AdMax"));
-    }
-
     [Fact]
     public void SoundSwitchMutesAndNextSceneKeepsIt() {
         Run("wait 3", "click UICamera SetAudio", "wait 0.5");
