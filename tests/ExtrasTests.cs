@@ -17,8 +17,6 @@ public class ExtrasTests : HostTest {
         UserDataManager.Instance.Save();
     }
 
-    static bool Shown(string name) { return GameObject.Find(name) != null; }
-
     static RoleUIShow Role(int id) { return Find<RoleCreate>("RoleScroll").RoleGameObjList[id - 1].GetComponent<RoleUIShow>(); }
 
     [Fact]

@@ -20,8 +20,6 @@ public abstract class GameTest : HostTest {
     protected static float X(string name) { return GameObject.Find(name).transform.localPosition.x; }
 
     protected static float Y(string name) { return GameObject.Find(name).transform.position.y; }
-
-    protected static bool Shown(string name) { return GameObject.Find(name) != null; }
 }
 
 public class GameTests : GameTest {

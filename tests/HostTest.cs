@@ -48,4 +48,6 @@ public abstract class HostTest : IDisposable {
     protected static T Find<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
 
     protected static string Text(string name) { return Find<UnityEngine.UI.Text>(name).text; }
+
+    protected static bool Shown(string name) { return GameObject.Find(name) != null; }
 }

@@ -6,10 +6,6 @@ using Xunit;
 public class MenuTests : HostTest {
     const string Store = "com.dalnorex.pritarex.skylantern.";
 
-    static bool Shown(string name) {
-        return GameObject.Find(name) != null;
-    }
-
     string PlayAndDie(params string[] flight) {
         Run("click UICamera StartGame", "wait 3");
         Run(flight);
