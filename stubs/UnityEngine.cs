@@ -250,9 +250,7 @@ public static class Engine {
         Building was = building;
         building = Building.Asset;
         try {
-            GameObject go = build();
-            foreach (GameObject g in Tree(go)) g.isAsset = true;
-            return go;
+            return build();
         } finally {
             building = was;
         }
