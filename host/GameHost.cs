@@ -68,12 +68,13 @@ public static class GameHost {
         return ((Component)UnityEngine.Object.FindObjectOfType(typeof(PlayerManager))).gameObject;
     }
 
-    // Each active Text, Animator state, Button state and AudioSource state.
+    // Each active Text (but one under a CanvasGroup faded out), Animator state, Button state and
+    // AudioSource state, and each button drawn by the last frame's OnGUI.
     public static string Screen() {
         StringBuilder s = new StringBuilder("[" + Engine.ActiveScene + "]\n");
         foreach (GameObject go in Engine.Objects.Where(g => g.activeInHierarchy)) {
             Text text = go.GetComponent<Text>();
-            if (text != null) s.Append("text ").Append(go.name).Append(": ").Append(text.text).Append('\n');
+            if (text != null && !FadedOut(go.transform)) s.Append("text ").Append(go.name).Append(": ").Append(text.text).Append('\n');
             Animator anim = go.GetComponent<Animator>();
             if (anim != null && anim.state != "") s.Append("animator ").Append(go.name).Append(": ").Append(anim.state).Append('\n');
             Button button = go.GetComponent<Button>();
@@ -81,6 +82,12 @@ public static class GameHost {
             AudioSource audio = go.GetComponent<AudioSource>();
             if (audio != null) s.Append("audio ").Append(go.name).Append(audio.isPlaying ? ": playing" : ": stopped").Append(audio.mute ? ", muted" : "").Append('\n');
         }
+        foreach (string label in Engine.GuiLabels) s.Append("gui ").Append(label).Append('\n');
         return s.ToString();
+    }
+
+    static bool FadedOut(Transform t) {
+        CanvasGroup group = t.GetComponent<CanvasGroup>();
+        return group != null && group.alpha == 0 || t.parent != null && FadedOut(t.parent);
     }
 }

@@ -81,8 +81,8 @@ public static class Gizmos {
 }
 
 public static class GUI {
-    // True in the frame after the host pressed the button with that label.
-    public static bool Button(Rect position, string text) { return Engine.labelsDown.Contains(text); }
+    // True in the frame after the host pressed the button with that label; the label is kept as drawn.
+    public static bool Button(Rect position, string text) { Engine.GuiLabels.Add(text); return Engine.labelsDown.Contains(text); }
 }
 
 [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }

@@ -232,6 +232,7 @@ public static class Engine {
     static HashSet<string> labelsPressed = new HashSet<string>();
     internal static HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
     internal static HashSet<string> labelsDown = new HashSet<string>();
+    public static List<string> GuiLabels = new List<string>(); // the buttons drawn in the last frame's OnGUI
     static string sceneToLoad;
     static float fixedAccumulator;
 
@@ -325,6 +326,7 @@ public static class Engine {
             if (t.Target != null) Call(t.Target, t.Method);
         }
         foreach (MonoBehaviour b in Running()) if (b.started) Call(b, "LateUpdate");
+        GuiLabels.Clear();
         foreach (MonoBehaviour b in Running()) if (b.started) Call(b, "OnGUI");
         labelsDown.Clear();
 
