@@ -766,7 +766,7 @@ public class GameManager : MonoBehaviour {
         }
         else
         {
-
+            AndroidBack = 1;
         }
     }
 
@@ -792,7 +792,9 @@ public class GameManager : MonoBehaviour {
         OverOp = true;
         Recovery = false;
         Player_Anim.SetTrigger("Revive");
-        bg_Audio.Play();
+        if (bg_Audio != null) {
+            bg_Audio.Play();
+        }
         Player.velocity = new Vector2(0, 0);
         Player.angularVelocity = 0;
         hold = false;
@@ -1117,6 +1119,7 @@ public class GameManager : MonoBehaviour {
                 BoxAward NewDataOfOpenBox = UserDataManager.Instance.boxAwaredList.Find(p => p.Id == UserDataManager.Instance.OpenBoxIndex);
                 txtBoxProgress.text = 0 + "/" + NewDataOfOpenBox.Scoro;
                 ImgBoxProgress.fillAmount = 0;
+                ImgBox.transform.DOKill();
                 ImgBox.transform.DOShakePosition(1, new Vector3(0, 0, 0), 10, 90, false).SetEase(Ease.Linear).SetUpdate(true).SetLoops(-1, LoopType.Yoyo);
             }
             else {

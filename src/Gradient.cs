@@ -67,14 +67,10 @@ public class Gradient : BaseMeshEffect
             {
                 if ((vertexList.Count - i) < 6) break;
 
-                ChangeColor(ref vertexList, i, topColor);
-                ChangeColor(ref vertexList, i + 1, topColor);
-
-                ChangeColor(ref vertexList, i + 2, bottomColor);
-                ChangeColor(ref vertexList, i + 3, bottomColor);
-                ChangeColor(ref vertexList, i + 4, bottomColor);
-
-                ChangeColor(ref vertexList, i + 5, topColor);
+                for (int k = i; k < i + 6; k++)
+                {
+                    ChangeColor(ref vertexList, k, Color32.Lerp(bottomColor, topColor, (vertexList[k].position.y - bottomY) / (topY - bottomY)));
+                }
             }
         }
     }

@@ -262,14 +262,11 @@ public class InitSingleton : MonoBehaviour
     {
         Debug.Log("返回JSON数据:" + data);
         Debug.LogWarning("返回JSON数据:" + data);
-        string strData = data;
-        strData = strData.Substring(1, strData.Length - 2);
-        string[] res = strData.Split(new char[]{ ','});
-        foreach(string str in res)
+        Hashtable res = MiniJSON.jsonDecode(data) as Hashtable ?? new Hashtable();
+        foreach(DictionaryEntry kv in res)
         {
-            string[] kv = str.Split(new char[] { ':' });
-            string key = kv[0].Substring(1, kv[0].Length - 2);
-            string value = kv[1];
+            string key = kv.Key.ToString();
+            string value = Convert.ToString(kv.Value);
             Debug.Log("KEY:" + key + " VALUE:" + value);
             if(key=="mrpAd")
             {

@@ -8,9 +8,9 @@ public class LSTest : MonoBehaviour {
 	void Start () {
 		
 		for(int i = 0; i < blockids.Length; i++){
-			LSSdkConector.blockidState.Add (blockids [i], false);
-			LSSdkConector.blockidRewardState.Add (blockids [i], false);
-			LSSdkConector.playErrordState.Add (blockids [i], false);
+			LSSdkConector.blockidState.TryAdd (blockids [i], false);
+			LSSdkConector.blockidRewardState.TryAdd (blockids [i], false);
+			LSSdkConector.playErrordState.TryAdd (blockids [i], false);
 		}
 	}
     // Update is called once per frame

@@ -461,13 +461,14 @@ public class MainManager : MonoBehaviour {
             int adCount = UserDataManager.Instance.ADCount;
             if (adCount < 10)
             {
-                if (bg_Audio != null) {
+                if (bg_Audio != null && lsapi.isAdPlayable(1)) {
                     bg_Audio.Stop();
 
                 }
                 ShowVideoAd();
 
                 lsapi.SetRewardCallback(OnAdRewardCallback);
+                lsapi.SetRewardFalseCallback(OnAdRewardFalseCallback);
             }
         }
         else
@@ -476,7 +477,7 @@ public class MainManager : MonoBehaviour {
             UserDataManager.Instance.ADCount = adCount;
             UserDataManager.Instance.ADTime = adTime;
             UserDataManager.Instance.Save();
-            if (bg_Audio != null)
+            if (bg_Audio != null && lsapi.isAdPlayable(1))
             {
                 bg_Audio.Stop();
 
@@ -484,6 +485,7 @@ public class MainManager : MonoBehaviour {
             ShowVideoAd();
 
             lsapi.SetRewardCallback(OnAdRewardCallback);
+            lsapi.SetRewardFalseCallback(OnAdRewardFalseCallback);
         }
     }
 
@@ -535,6 +537,7 @@ public class MainManager : MonoBehaviour {
                 int coin = UserDataManager.Instance.GameCoin;
                 coin += 10000;
                 UserDataManager.Instance.GameCoin = coin;
+                UserDataManager.Instance.Save();
                 txtGameCoin.text = coin.ToString();
 
                 string[] achievements = { "ACHIEVEMENT_ID_PROTECT_2", "ACHIEVEMENT_ID_YAKUMO_2", "ACHIEVEMENT_ID_OPEN_3D_LAYER", "ACHIEVEMENT_ID_PASS_4_LAYER", "ACHIEVEMENT_ID_ROCK_PROTECT_2", "ACHIEVEMENT_ID_ROCK_YAKUMO_2" };
@@ -695,6 +698,14 @@ public class MainManager : MonoBehaviour {
         OnVideoAdWatched();
         canRequestAdState = false;
         CheckAdStateAndSetButton();
+    }
+
+    void OnAdRewardFalseCallback()
+    {
+        if (bg_Audio != null)
+        {
+            bg_Audio.Play();
+        }
     }
 
     public void ShowGPLeaderBoards() {

@@ -49,6 +49,13 @@ public static class DOTween {
         tweens.Remove(t);
     }
 
+    // Kills the top-level tweens that animate target; answers how many.
+    internal static int Kill(Object target) {
+        List<Tween> found = tweens.FindAll(t => t.target == target && t.IsPlaying());
+        found.ForEach(t => t.Kill());
+        return found.Count;
+    }
+
     // Tweens created during this step (by callbacks) start on the next one.
     internal static void Step(float deltaTime, float unscaledDeltaTime) {
         foreach (Tween t in tweens.ToArray()) {
@@ -237,6 +244,10 @@ public static class TweenSettingsExtensions {
 }
 
 public static class ShortcutExtensions {
+    public static int DOKill(this Transform t) {
+        return DOTween.Kill(t);
+    }
+
     public static Tweener DOMove(this Transform t, Vector3 endValue, float duration, bool snapping = false) {
         return To(t, () => t.position, v => t.position = v, endValue, duration, snapping);
     }

@@ -147,6 +147,12 @@ public struct Color32 {
     public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 
     public static implicit operator Color(Color32 c) { return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f); }
+
+    // t is clamped to 0..1.
+    public static Color32 Lerp(Color32 a, Color32 b, float t) {
+        t = Mathf.Clamp01(t);
+        return new Color32((byte)(a.r + (b.r - a.r) * t), (byte)(a.g + (b.g - a.g) * t), (byte)(a.b + (b.b - a.b) * t), (byte)(a.a + (b.a - a.a) * t));
+    }
 }
 
 public static class Mathf {
