@@ -49,11 +49,9 @@ public static class DOTween {
         tweens.Remove(t);
     }
 
-    // Kills the top-level tweens that animate target; answers how many.
-    internal static int Kill(Object target) {
-        List<Tween> found = tweens.FindAll(t => t.target == target && t.IsPlaying());
-        found.ForEach(t => t.Kill());
-        return found.Count;
+    // Kills the top-level tweens that animate target.
+    internal static void Kill(Object target) {
+        foreach (Tween t in tweens) if (t.target == target) t.Kill();
     }
 
     // Tweens created during this step (by callbacks) start on the next one.
@@ -244,8 +242,8 @@ public static class TweenSettingsExtensions {
 }
 
 public static class ShortcutExtensions {
-    public static int DOKill(this Transform t) {
-        return DOTween.Kill(t);
+    public static void DOKill(this Transform t) {
+        DOTween.Kill(t);
     }
 
     public static Tweener DOMove(this Transform t, Vector3 endValue, float duration, bool snapping = false) {
