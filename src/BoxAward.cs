@@ -6,7 +6,7 @@ using UnityEngine;
 public class BoxAward  {
     public int Id;
     public int Type;
-    public int Scoro;
+    public int Score;
     public int Min;
     public int Max;
 }

@@ -186,7 +186,7 @@ public class GameManager : MonoBehaviour {
 
     private GameObject wind;
 
-    private int[] ReviveGod = { 10, 20, 40, 80, 100, 100, 100, 100, 100, 100 };
+    private int[] ReviveCoin = { 10, 20, 40, 80, 100, 100, 100, 100, 100, 100 };
 
     private int[] ADCoin = { 25, 30, 35, 40, 45, 50, 55, 60, 65, 70 };
 
@@ -598,10 +598,10 @@ public class GameManager : MonoBehaviour {
 
     public void ShowDeathUI() {
         AndroidBack = 1;
-        int GodIndex = ReviveIndex >= ReviveGod.Length ? ReviveGod.Length - 1 : ReviveIndex;
+        int CoinIndex = ReviveIndex >= ReviveCoin.Length ? ReviveCoin.Length - 1 : ReviveIndex;
 
-        txtPayRevive.text = ReviveGod[GodIndex].ToString();
-        if (UserDataManager.Instance.GameCoin < ReviveGod[GodIndex] || ReviveIndex >= ReviveGod.Length) {
+        txtPayRevive.text = ReviveCoin[CoinIndex].ToString();
+        if (UserDataManager.Instance.GameCoin < ReviveCoin[CoinIndex] || ReviveIndex >= ReviveCoin.Length) {
             btnRevive.GetComponent<Button>().interactable = false;
             btnRevive.GetComponentInChildren<Text>().color = new Color(1, 1, 1, 0.5f);
         }
@@ -621,8 +621,8 @@ public class GameManager : MonoBehaviour {
         if (UserDataManager.Instance.OpenBoxIndex < UserDataManager.Instance.boxAwaredList.Count) {
             BoxAward DataOfOpenBox = UserDataManager.Instance.boxAwaredList.Find(p => p.Id == UserDataManager.Instance.OpenBoxIndex);
 
-            txtBoxProgress.text = DataOfOpenBox.Scoro < UserDataManager.Instance.OpenBoxScore ? DataOfOpenBox.Scoro + "/" + DataOfOpenBox.Scoro : UserDataManager.Instance.OpenBoxScore + "/" + DataOfOpenBox.Scoro;
-            ImgBoxProgress.fillAmount = (float)UserDataManager.Instance.OpenBoxScore / DataOfOpenBox.Scoro;
+            txtBoxProgress.text = DataOfOpenBox.Score < UserDataManager.Instance.OpenBoxScore ? DataOfOpenBox.Score + "/" + DataOfOpenBox.Score : UserDataManager.Instance.OpenBoxScore + "/" + DataOfOpenBox.Score;
+            ImgBoxProgress.fillAmount = (float)UserDataManager.Instance.OpenBoxScore / DataOfOpenBox.Score;
             if (ImgBoxProgress.fillAmount >= 1)
             {
                 ImgBox.transform.DOShakePosition(1, new Vector3(0, 5, 0), 10, 90, false).SetEase(Ease.Linear).SetUpdate(true).SetLoops(-1, LoopType.Yoyo);
@@ -773,10 +773,10 @@ public class GameManager : MonoBehaviour {
     public void PayReviveGame() {
         AndroidBack = 4;
 
-        if (ReviveIndex >= ReviveGod.Length)
+        if (ReviveIndex >= ReviveCoin.Length)
             return;
 
-        int GameCoin = UserDataManager.Instance.GameCoin - ReviveGod[ReviveIndex];
+        int GameCoin = UserDataManager.Instance.GameCoin - ReviveCoin[ReviveIndex];
         ReviveIndex++;
         UserDataManager.Instance.GameCoin = GameCoin;
         txtGameCoin.text = GameCoin.ToString();
@@ -904,9 +904,9 @@ public class GameManager : MonoBehaviour {
     }
 
     private void IsShowRevive() {
-        int ReviveI = ReviveIndex >= ReviveGod.Length ? ReviveGod.Length - 1 : ReviveIndex;
+        int CoinIndex = ReviveIndex >= ReviveCoin.Length ? ReviveCoin.Length - 1 : ReviveIndex;
 
-        if (UserDataManager.Instance.GameCoin < ReviveGod[ReviveI] || ReviveIndex >= ReviveGod.Length) {
+        if (UserDataManager.Instance.GameCoin < ReviveCoin[CoinIndex] || ReviveIndex >= ReviveCoin.Length) {
             btnRevive.GetComponent<Button>().interactable = false;
             btnRevive.GetComponentInChildren<Text>().color = new Color(1, 1, 1, 0.5f);
         }
@@ -1117,7 +1117,7 @@ public class GameManager : MonoBehaviour {
             txtGameCoin.text = GameCoin.ToString();
             if (UserDataManager.Instance.OpenBoxIndex < UserDataManager.Instance.boxAwaredList.Count) {
                 BoxAward NewDataOfOpenBox = UserDataManager.Instance.boxAwaredList.Find(p => p.Id == UserDataManager.Instance.OpenBoxIndex);
-                txtBoxProgress.text = 0 + "/" + NewDataOfOpenBox.Scoro;
+                txtBoxProgress.text = 0 + "/" + NewDataOfOpenBox.Score;
                 ImgBoxProgress.fillAmount = 0;
                 ImgBox.transform.DOKill();
                 ImgBox.transform.DOShakePosition(1, new Vector3(0, 0, 0), 10, 90, false).SetEase(Ease.Linear).SetUpdate(true).SetLoops(-1, LoopType.Yoyo);

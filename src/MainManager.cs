@@ -85,8 +85,8 @@ public class MainManager : MonoBehaviour {
         txtGameCount.text = UserDataManager.Instance.GameCount.ToString();
         txtMaxScore.text = UserDataManager.Instance.MaxScore.ToString();
 		txtGameCoin.text = UserDataManager.Instance.GameCoin.ToString();
-		int TotalRoleCoin = UserDataManager.RoleCoin.Length;
-		txtRoleProgress.text = RoleList.Count + "/" + TotalRoleCoin;
+		int TotalRoleCount = UserDataManager.RoleCoin.Length;
+		txtRoleProgress.text = RoleList.Count + "/" + TotalRoleCount;
 
         if (ReplayManager.IsSupportReplay())
         {
@@ -420,8 +420,8 @@ public class MainManager : MonoBehaviour {
             RoleList = UserDataManager.Instance.GetUnlockRoleList();
             txtGameCoin.text = GameCoin.ToString();
 
-            int TotalRoleCoin = UserDataManager.RoleCoin.Length;
-            txtRoleProgress.text = RoleList.Count + "/" + TotalRoleCoin;
+            int TotalRoleCount = UserDataManager.RoleCoin.Length;
+            txtRoleProgress.text = RoleList.Count + "/" + TotalRoleCount;
             Scroll.IsMove = true;
         }
         else
@@ -446,8 +446,8 @@ public class MainManager : MonoBehaviour {
             UserDataManager.Instance.UnlockRole(roleIndex);
             RoleList = UserDataManager.Instance.GetUnlockRoleList();
             roleCreate.RoleGameObjList[roleIndex - 1].GetComponent<RoleUIShow>().SetShowState();
-            int TotalRoleCoin = UserDataManager.RoleCoin.Length;
-            txtRoleProgress.text = RoleList.Count + "/" + TotalRoleCoin;
+            int TotalRoleCount = UserDataManager.RoleCoin.Length;
+            txtRoleProgress.text = RoleList.Count + "/" + TotalRoleCount;
             bot_choose.GetComponent<Button>().interactable = true;
             bot_unlock.GetComponent<Button>().interactable = false;
         }
@@ -588,8 +588,8 @@ public class MainManager : MonoBehaviour {
     }
 
     public void SetRoleNumText() {
-        int TotalRoleCoin = UserDataManager.RoleCoin.Length;
-        txtRoleProgress.text = (TotalRoleCoin).ToString() + "/" + (TotalRoleCoin).ToString();
+        int TotalRoleCount = UserDataManager.RoleCoin.Length;
+        txtRoleProgress.text = (TotalRoleCount).ToString() + "/" + (TotalRoleCount).ToString();
     }
 
     public void OnRestore(string productsStr) {

@@ -35,12 +35,12 @@ public class UserDataManager
     public int mrpAd;
     public string Language;
     /// <summary>
-    /// The day's boxes, opened in Id order: Scoro is the score that fills a box, Min..Max its coins.
+    /// The day's boxes, opened in Id order: Score is the score that fills a box, Min..Max its coins.
     /// </summary>
     public List<BoxAward> boxAwaredList = new List<BoxAward>() {
-        new BoxAward() { Id = 0, Scoro = 200, Min = 20, Max = 50 },
-        new BoxAward() { Id = 1, Scoro = 500, Min = 50, Max = 100 },
-        new BoxAward() { Id = 2, Scoro = 1000, Min = 100, Max = 200 },
+        new BoxAward() { Id = 0, Score = 200, Min = 20, Max = 50 },
+        new BoxAward() { Id = 1, Score = 500, Min = 50, Max = 100 },
+        new BoxAward() { Id = 2, Score = 1000, Min = 100, Max = 200 },
     };
 
     private List<int> unlockRoles = new List<int>();
