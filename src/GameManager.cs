@@ -235,7 +235,7 @@ public class GameManager : MonoBehaviour {
     void Start() {
         GameObject CurrentRole = Instantiate(Resources.Load("Prefab/Player/Role_"+UserDataManager.Instance.CurrentRole)) as GameObject;
         int[] Level = { 0, 1, 3 };
-        int number = Level[Random.Range(0, 3)];
+        int number = Level[Random.Range(0, Level.Length)];
         if (LevelArray.Length > 0 && LevelBG.Length > 0) {
             Instantiate(LevelArray[number], Vector3.zero, Quaternion.identity);
             LvIndex = LvLength[number];
@@ -409,9 +409,7 @@ public class GameManager : MonoBehaviour {
             score = height;
             txtGameScore.text = score.ToString();
         }
-        int no = score;
-
-        if (no > LvIndex - 11) {
+        if (score > LvIndex - 11) {
             int LvRand;
             switch (LvType) {
                 case 1:
@@ -719,18 +717,18 @@ public class GameManager : MonoBehaviour {
                     }
 
                     if (resetState == ResetState.REBORN)
-                        resetState = (ResetState.REBORN);
+                        resetState = ResetState.REBORN;
                     else
-                        resetState = (ResetState.PAUSE);
+                        resetState = ResetState.PAUSE;
                 }
                 else
                 {
-                    resetState = (ResetState.PAUSE);
+                    resetState = ResetState.PAUSE;
                 }
             }
             else
             {
-                resetState = (ResetState.PAUSE);
+                resetState = ResetState.PAUSE;
             }
 
             Panel_Game.SetActive(false);
@@ -961,8 +959,7 @@ public class GameManager : MonoBehaviour {
         string curLang = Language.LanguageService.Instance.Language.Name;
         if (curLang == "Chinese" || curLang == "ChineseS" || curLang == "English")
         {
-            int s0 = UserDataManager.Instance.LastScore;
-            s = string.Format(shareStr, s0);
+            s = string.Format(shareStr, UserDataManager.Instance.LastScore);
         } 
 
         PrironorSDK.ShareWechat(s);
@@ -981,8 +978,7 @@ public class GameManager : MonoBehaviour {
 
         if (curLang == "Chinese" || curLang == "ChineseS" || curLang == "English")
         {
-            int s0 = UserDataManager.Instance.LastScore;
-            s = string.Format(shareStr, s0);
+            s = string.Format(shareStr, UserDataManager.Instance.LastScore);
             Debug.Log("TestLog-share,shareStr is:" + s);
         }
 
@@ -1001,8 +997,7 @@ public class GameManager : MonoBehaviour {
         Debug.Log("TestLog-share,shareStr is:" + s);
 
         if (curLang == "Chinese" || curLang == "ChineseS" || curLang == "English") {
-            int s0 = UserDataManager.Instance.LastScore;
-            s = string.Format(shareStr, s0);
+            s = string.Format(shareStr, UserDataManager.Instance.LastScore);
         }
 
         PrironorSDK.ShareFacebook(s);
@@ -1014,12 +1009,12 @@ public class GameManager : MonoBehaviour {
 
         if (resetState == ResetState.PAUSE)
         {
-            resetState = (ResetState.Normal);
+            resetState = ResetState.Normal;
             ContinueGame();
         }
         else
         {
-            resetState = (ResetState.Normal);
+            resetState = ResetState.Normal;
             ReviveGame();
         }
 

@@ -36,20 +36,13 @@ public class Gradient : BaseMeshEffect
             int i;
             float y;
 
-            {
-                UIVertex vertex = vertexList[0];
-                bottomY = vertex.position.y;
-            }
-            {
-                UIVertex vertex = vertexList[0];
-                topY = vertex.position.y;
-            }
+            bottomY = vertexList[0].position.y;
+            topY = vertexList[0].position.y;
 
 
             for (i = 1; i < count; i++)
             {
-                UIVertex vertex = vertexList[i];
-                y = vertex.position.y;
+                y = vertexList[i].position.y;
                 if (y > topY)
                 {
                     topY = y;

@@ -344,7 +344,7 @@ public class InitSingleton : MonoBehaviour
     public void GetDeviceWidth()
     {
         float width = 640.0f;
-        float curRate = (float)Screen.width / (float)Screen.height;
+        float curRate = (float)Screen.width / Screen.height;
         float fixRate = 320.0f / 568.0f;
         if (curRate > fixRate)
         {

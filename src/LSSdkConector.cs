@@ -92,8 +92,7 @@ public class LSSdkConector : MonoBehaviour {
 
 	private void FireEmptyEvent(Action handler)
 	{
-		var handlerLocal = handler;
-		if (handlerLocal != null) { handlerLocal(); }
+		if (handler != null) { handler(); }
 	}
 
 	public static void SetRewardCallback(Action handler){

@@ -473,8 +473,7 @@ public class MainManager : MonoBehaviour {
         }
         else
         {
-            int adCount = 0;
-            UserDataManager.Instance.ADCount = adCount;
+            UserDataManager.Instance.ADCount = 0;
             UserDataManager.Instance.ADTime = adTime;
             UserDataManager.Instance.Save();
             if (bg_Audio != null && lsapi.isAdPlayable(1))
@@ -589,7 +588,7 @@ public class MainManager : MonoBehaviour {
 
     public void SetRoleNumText() {
         int TotalRoleCount = UserDataManager.RoleCoin.Length;
-        txtRoleProgress.text = (TotalRoleCount).ToString() + "/" + (TotalRoleCount).ToString();
+        txtRoleProgress.text = TotalRoleCount.ToString() + "/" + TotalRoleCount.ToString();
     }
 
     public void OnRestore(string productsStr) {
